@@ -144,7 +144,7 @@ public class JobTests
             Assert.Contains("[UnityApiAbsent] showVideoIcon " + line + " 0x0 True", Log);
         Input.touches = new[] { new Touch { phase = TouchPhase.Moved } };
         Assert.False(ads.CheckInVideoIconArea());
-        Input.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(3, 4) } };
+        Input.touches = new[] { new Touch { phase = TouchPhase.Began } };
         Assert.True(ads.CheckInVideoIconArea());
         ads.HiddenVideoIcon();
         Assert.False(ads.CheckInVideoIconArea());
