@@ -15,7 +15,7 @@ public class AdPayCallback : MonoBehaviour
 			{
 				if (mInstance == null)
 				{
-					mInstance = new AdPayCallback();
+					Adunion4Unity ads = Adunion4Unity.Instance;
 				}
 				return mInstance;
 			}

@@ -23,7 +23,7 @@ public class AdVedioCallBack : MonoBehaviour
         {
             if (mInstance == null)
             {
-                mInstance = new AdVedioCallBack();
+                Adunion4Unity ads = Adunion4Unity.Instance;
             }
             return mInstance;
         }

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using pay.unity;
 using UnityEngine;
@@ -19,14 +20,25 @@ public class JobTests
     int Count(string line) => Log.Split('\n').Count(l => l.Trim() == line);
 
     [Fact]
-    public void StartInitsBothSdksAndCreatesTheCallbackObjects()
+    public void StartInitsBothSdksAndCreatesTheCallbackObjectsThatKeepCallbacksSetBeforeIt()
     {
-        string all = log.ToString();
+        foreach (Type type in new[] { typeof(Adunion4Unity), typeof(AdVedioCallBack), typeof(AdPayCallback) })
+            type.GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        int rewards = 0;
+        string bought = null;
+        AdVedioCallBack.Instance.SetCallback(() => rewards++);
+        AdPayCallback.Instance.SetCallback(item => bought = item);
         foreach (string line in new[] { "[UnityApiAbsent] init", "[UnityPayAbsent] onCreate", "[UnityPlayerActivity] getWindow",
             "[UnityApiAbsent] setHandleName AdVedioCallBack", "[UnityPayAbsent] setHandleName PayCallback" })
-            Assert.Contains(line, all);
+            Assert.Contains(line, Log);
         Assert.Same(GameObject.Find("AdVedioCallBack"), AdVedioCallBack.Instance.gameObject);
         Assert.Same(GameObject.Find("PayCallback"), AdPayCallback.Instance.gameObject);
+        Adunion4Unity.Instance.ShowVideoAd("3");
+        UnityPayAbsent.paid = true;
+        try { Adunion4Unity.Instance.Pay("gold2"); }
+        finally { UnityPayAbsent.paid = false; }
+        Assert.Equal(1, rewards);
+        Assert.Equal("gold2", bought);
     }
 
     [Fact]
