@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class Adunion4Unity
 {
-    private readonly string AdndroidAdPackageName = "com.sdkUnity.UnityApiAbsent";
+    private readonly string AndroidAdClassName = "com.sdkUnity.UnityApiAbsent";
     private readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
     
     private readonly string AndroidPayClassName = "pay.unity.UnityPayAbsent";
@@ -24,7 +24,7 @@ public class Adunion4Unity
     private AndroidJavaClass mAndroidAdClass;
     private AndroidJavaClass mAndroidPayClass;
     
-    private AndroidJavaObject mAdnroidGameObj;
+    private AndroidJavaObject mAndroidGameObj;
     private AndroidJavaObject mActivity;
     private AndroidJavaObject mWindow;
     
@@ -32,7 +32,7 @@ public class Adunion4Unity
     
     void Init () {
     	if (null == mAndroidAdClass) {
-			mAndroidAdClass = new AndroidJavaClass (AdndroidAdPackageName);
+			mAndroidAdClass = new AndroidJavaClass (AndroidAdClassName);
 		}
 		if (null == mAndroidPayClass) {
     		mAndroidPayClass = new AndroidJavaClass (AndroidPayClassName);
