@@ -96,10 +96,10 @@ public class Adunion4Unity
 		}
     }
     
-    bool notLogin = false;
+    bool canShareToday = false;
     public void ShareFB(){
-    	if(notLogin){
-    		notLogin = false;
+    	if(canShareToday){
+    		canShareToday = false;
     		Debug.Log("+++ ShareFB");
     		mAndroidAdClass.CallStatic ("shareFb", mActivity);
     	}else{
@@ -110,7 +110,7 @@ public class Adunion4Unity
 	public void SetTime(){ 
 	Debug.Log("+++ current day:"+DateTime.Now.Day);
 			if (DateTime.Now.Day != PlayerPrefs.GetInt("last_time", 0)){
-				notLogin = true;
+				canShareToday = true;
 			}
 			PlayerPrefs.SetInt("last_time",DateTime.Now.Day);
 	}
