@@ -32,15 +32,15 @@ public class AdPayCallback : MonoBehaviour
 			Debug.Log("+++AdPayCallback handleResult: " + result);
 			if (!string.IsNullOrEmpty(result))
 			{
-				string[] temp = result.Split(',');
-				if (temp[0].Equals("1"))
+				string[] fields = result.Split(',');
+				if (fields[0].Equals("1"))
 				{
-					Debug.Log("+++AdPayCallback payId : " + temp[1]);
-					Debug.Log("+++AdPayCallback payStr : " + temp[2]);
+					Debug.Log("+++AdPayCallback payId : " + fields[1]);
+					Debug.Log("+++AdPayCallback payStr : " + fields[2]);
 					//do callback
 					if(callback != null){
 						Debug.Log("+++ callback is not null");
-						callback(temp[2]);
+						callback(fields[2]);
 						callback = null;
 					}
 						

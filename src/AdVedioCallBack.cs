@@ -40,10 +40,10 @@ public class AdVedioCallBack : MonoBehaviour
         Debug.Log("+++AdVedioCallBack handleResult: " + result);
         if (!string.IsNullOrEmpty(result))
         {
-            string[] temp = result.Split(',');
-            if (temp[0].Equals("1"))
+            string[] fields = result.Split(',');
+            if (fields[0].Equals("1"))
             {
-                Debug.Log("+++AdVedioCallBack str : " + temp[0]);
+                Debug.Log("+++AdVedioCallBack str : " + fields[0]);
                 //do callback
                 if (callback != null)
                 {
