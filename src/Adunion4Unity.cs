@@ -173,8 +173,8 @@ public class Adunion4Unity
     	}
 	}
 	 
-    public bool OnBtnClick(GameObject  temp){
-    	string name = temp.gameObject.name;
+    public bool OnBtnClick(GameObject  button){
+    	string name = button.name;
     	Debug.Log("+ _ + Click " + name);
     	switch (name) {
 			case "Hello":

@@ -18,7 +18,6 @@ namespace UnityEngine
         static readonly List<GameObject> all = new List<GameObject>();
         readonly List<MonoBehaviour> components = new List<MonoBehaviour>();
         public readonly Transform transform;
-        public GameObject gameObject => this;
 
         public GameObject()
         {
