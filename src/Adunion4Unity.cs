@@ -251,10 +251,9 @@ public class Adunion4Unity
 			Debug.Log("+++ Child:" + t.gameObject.name);
 		}
 	}
-    public static bool SetWord(string mText)
+    public static bool SetWord(string text)
 		{
-			string text = mText;
-			if (mText.Equals("One Time Offer"))
+			if (text.Equals("One Time Offer"))
 			{
 				return true;
 			}
