@@ -231,9 +231,9 @@ public class Adunion4Unity
     	if(isShowVideoIcon&& Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began) {
 			float touchPosX = Input.GetTouch(0).position.x;
 			float touchPosY = Input.GetTouch(0).position.y;
-			bool flag = mAndroidAdClass.CallStatic<bool> ("checkVideoIconClick",touchPosX,touchPosY);
-			Debug.Log("+++ CheckInVideoIconArea : "+" x: "+touchPosX+" y: "+touchPosY+"flag: "+flag);
-    		return flag;
+			bool clicked = mAndroidAdClass.CallStatic<bool> ("checkVideoIconClick",touchPosX,touchPosY);
+			Debug.Log("+++ CheckInVideoIconArea : "+" x: "+touchPosX+" y: "+touchPosY+"flag: "+clicked);
+    		return clicked;
     	}else
     		return false;
     }
