@@ -15,7 +15,7 @@ public class AdPayCallback : MonoBehaviour
 			{
 				if (mInstance == null)
 				{
-					Adunion4Unity ads = Adunion4Unity.Instance;
+					_ = Adunion4Unity.Instance;
 				}
 				return mInstance;
 			}

@@ -23,7 +23,7 @@ public class AdVedioCallBack : MonoBehaviour
         {
             if (mInstance == null)
             {
-                Adunion4Unity ads = Adunion4Unity.Instance;
+                _ = Adunion4Unity.Instance;
             }
             return mInstance;
         }
